@@ -567,7 +567,7 @@ namespace ElneRo.Cnv
 		{
 
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(WorkDir+"\\temp.emf",ImageFormat.Emf);
+			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
 			
 			// The table is cleared first so that only this image reaches the report.
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
@@ -600,7 +600,7 @@ namespace ElneRo.Cnv
 		{
 			
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(WorkDir+"\\temp.emf",ImageFormat.Emf);
+			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
 			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
@@ -791,7 +791,7 @@ namespace ElneRo.Cnv
 		private static void DoALL2PDF()
 		{
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(WorkDir+"\\temp.emf",ImageFormat.Emf);
+			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
 			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);

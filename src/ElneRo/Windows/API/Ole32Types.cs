@@ -1,0 +1,47 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ElneRo.Windows.API
+{
+	/// <summary>
+	/// A compound file's root or sub storage, as StgOpenStorage hands it out.
+	/// </summary>
+	[ComImport, Guid("0000000B-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IStorage
+	{
+	}
+
+	/// <summary>
+	/// The class object that CoRegisterClassObject registers.
+	/// </summary>
+	[ComImport, Guid("00000001-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IClassFactory
+	{
+	}
+
+	/// <summary>
+	/// The 16 bytes of a GUID in Windows' order: one 32-bit, two 16-bit values and eight bytes.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public struct GuidStruct
+	{
+		public uint Data1;
+		public ushort Data2;
+		public ushort Data3;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
+		public byte[] Data4;
+	}
+
+	/// <summary>
+	/// A FORMATETC passed by pointer: a class, so that it is marshalled by reference.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public class LPFORMATETC
+	{
+		public short cfFormat;
+		public IntPtr ptd;
+		public int dwAspect;
+		public int lindex;
+		public int tymed;
+	}
+}
