@@ -45,8 +45,8 @@ namespace DtoD.Tests
 
 		private int Convert(string source,string target)
 		{
-			typeof(nCore).GetField("scrfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Path.Combine(work,source).ToLower());
-			typeof(nCore).GetField("dstfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Path.Combine(work,target));
+			typeof(nCore).GetField("scrfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Work(source).ToLower());
+			typeof(nCore).GetField("dstfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Work(target));
 			Call("CreateCnvID");
 			return nCore.DoCnv();
 		}

@@ -38,10 +38,12 @@ namespace ElneRo.Cnv
 		public static void PPTInsertHelper2(string workDir,string database)
 		{
 			string[] slides=Directory.GetFiles(workDir+"\\temp","*.emf").OrderBy(f=>f.Length).ThenBy(f=>f,StringComparer.Ordinal).ToArray();
+			DataSet db=OpenDB(workDir+"\\"+database);
 			for (int i=0;i<slides.Length;i++)
 			{
-				InsertDB1(workDir+"\\"+database,slides[i],i+1);
+				db.Tables[0].Rows.Add(i+1,File.ReadAllBytes(slides[i]));
 			}
+			SaveDB(db,workDir+"\\"+database);
 		}
 
 		private static DataSet OpenDB(string dbFile)
