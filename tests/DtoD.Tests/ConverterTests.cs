@@ -150,6 +150,17 @@ namespace DtoD.Tests
 		}
 
 		[Fact]
+		public void Picture_PngToEmf_WritesAMetafile()
+		{
+			MakePicture("photo.png");
+			Assert.Equal(0,Convert("photo.png","photo.emf"));
+			using (Image emf=Image.FromFile(Work("photo.emf")))
+			{
+				Assert.Equal(ImageFormat.Emf.Guid,emf.RawFormat.Guid);
+			}
+		}
+
+		[Fact]
 		public void Picture_PngToPdf_GivesOnePage()
 		{
 			MakePicture("photo.png");

@@ -567,7 +567,8 @@ namespace ElneRo.Cnv
 		{
 
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
+			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
+			myIMG.Dispose();
 			
 			// The table is cleared first so that only this image reaches the report.
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
@@ -600,7 +601,8 @@ namespace ElneRo.Cnv
 		{
 			
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
+			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
+			myIMG.Dispose();
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
 			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
@@ -708,8 +710,9 @@ namespace ElneRo.Cnv
 				newApp.ActiveDocument.SaveAs(ref SavePath,ref SaveFormat,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 				newApp.Quit(ref objUnknown, ref objUnknown, ref objUnknown);
 
-				// Retries until temp.html can be opened for reading. Exceptions are swallowed, so
-				// if the file never becomes readable this loop does not end.
+				// Retries until temp.html can be opened for reading. Exceptions while opening are
+				// swallowed, so if the file never becomes readable this loop does not end; an error
+				// while copying is thrown on.
 				bool notOK=true;
 				while (notOK)
 				{
@@ -739,6 +742,10 @@ namespace ElneRo.Cnv
 					}
 					catch (Exception)
 					{
+						if (!notOK)
+						{
+							throw;
+						}
 					}
 				}
 				
@@ -791,7 +798,8 @@ namespace ElneRo.Cnv
 		private static void DoALL2PDF()
 		{
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(Path.Combine(WorkDir,"temp.emf"),ImageFormat.Emf);
+			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
+			myIMG.Dispose();
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
 			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
@@ -820,12 +828,14 @@ namespace ElneRo.Cnv
 		private static void DoALL2EMF()
 		{
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
-			myIMG.Save(dstfile,ImageFormat.Emf);
+			nCoreHlp.SaveEMF(myIMG,dstfile);
+			myIMG.Dispose();
 		}
 		private static void DoALL2BMP()
 		{
 			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
 			myIMG.Save(dstfile,ImageFormat.Bmp);
+			myIMG.Dispose();
 		}
 
 		private static void DoRTF2DOC()

@@ -101,7 +101,7 @@ namespace  ElneRo.Windows.API
                 /// <summary>
         /// The OleDraw function directs an unknown drawing source to draw an object for a specified target device context.
         /// Syntax
-        /// OleDraw(IntPtr pUnk, int dwAspect, IntPtr hdcDraw, ref System.Drawing.Rectangle lprcBounds);
+        /// OleDraw(IntPtr pUnk, int dwAspect, IntPtr hdcDraw, ref RECT lprcBounds);
         /// Parameters
         /// pUnk
         /// A pointer to the IUnknown interface of the object to be drawn. 
@@ -110,11 +110,12 @@ namespace  ElneRo.Windows.API
         /// hdcDraw
         /// An Integer handle to the target device context for the metafile on which the object is to be drawn. 
         /// lprcBounds
-        /// A pointer to a Rectangle structure containing the rectangle in which the object should be drawn.
+        /// A pointer to a RECT structure containing the rectangle in which the object should be drawn:
+        /// its left, top, right and bottom edges, not a Rectangle's width and height.
         /// </summary>
              
         [DllImport("ole32.dll")]
-        public static extern int OleDraw(IntPtr pUnk, int dwAspect, IntPtr hdcDraw,ref Rectangle lprcBounds);
+        public static extern int OleDraw(IntPtr pUnk, int dwAspect, IntPtr hdcDraw,ref RECT lprcBounds);
 
 
         /// <summary>
@@ -135,13 +136,20 @@ namespace  ElneRo.Windows.API
         /// </summary>
         [DllImport("ole32.dll", EntryPoint = "CoImpersonateClient")]
         public static extern void CoImpersonateClient2 () ;
-        [DllImport("ole32.dll", EntryPoint = "CoImpersonateClient")]
+        /// <summary>
+        /// Creates an embedded object from the file's contents; rclsid must be Guid.Empty
+        /// (CLSID_NULL), and the object comes back through ppvObj when the result is zero.
+        /// </summary>
+        [DllImport("ole32.dll")]
         public static extern int OleCreateFromFile( 
-            Int32 rclsid, 
-            String lpszFileName, 
+            ref Guid rclsid, 
+            [MarshalAs(UnmanagedType.LPWStr)]String lpszFileName, 
             ref Guid refiid, 
             Int32 renderopt, 
-            LPFORMATETC  pFormatEtc);
+            LPFORMATETC  pFormatEtc,
+            IntPtr pClientSite,
+            IStorage pStg,
+            [MarshalAs(UnmanagedType.IUnknown)] out object ppvObj);
 
 	}
 }

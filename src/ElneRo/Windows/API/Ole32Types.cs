@@ -33,6 +33,18 @@ namespace ElneRo.Windows.API
 	}
 
 	/// <summary>
+	/// A rectangle by its edges, as OleDraw reads it; right and bottom lie just outside.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public struct RECT
+	{
+		public int left;
+		public int top;
+		public int right;
+		public int bottom;
+	}
+
+	/// <summary>
 	/// A FORMATETC passed by pointer: a class, so that it is marshalled by reference.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
