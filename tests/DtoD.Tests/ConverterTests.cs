@@ -45,7 +45,7 @@ namespace DtoD.Tests
 
 		private int Convert(string source,string target)
 		{
-			typeof(nCore).GetField("scrfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Work(source).ToLower());
+			typeof(nCore).GetField("srcfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Work(source).ToLower());
 			typeof(nCore).GetField("dstfile",BindingFlags.NonPublic|BindingFlags.Static).SetValue(null,Work(target));
 			Call("CreateCnvID");
 			return nCore.DoCnv();

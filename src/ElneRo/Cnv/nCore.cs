@@ -130,7 +130,7 @@ namespace ElneRo.Cnv
 		/// Source path, lowercased by SourceFile. DoHTM2PDF and DoHTM2XLS overwrite it with the
 		/// temporary RTF path.
 		/// </summary>
-		private static string scrfile=null;
+		private static string srcfile=null;
 		private static string dstfile=null;
 		/// <summary>
 		/// File name only. Every use prefixes it with WorkDir.
@@ -181,7 +181,7 @@ namespace ElneRo.Cnv
 			{
 				// Lowercased here. IDentExt lowercases again, so the extension match does not
 				// depend on this line.
-				scrfile = oFD1.FileNames[0].ToLower();
+				srcfile = oFD1.FileNames[0].ToLower();
 				oFD1.Dispose();
 
 				return 0;
@@ -240,7 +240,7 @@ namespace ElneRo.Cnv
 			try
 			{
 				int tmp;
-				tmp=IDentExt(scrfile);
+				tmp=IDentExt(srcfile);
 				tmp=tmp<<8;
 				CnvID=tmp|IDentExt(dstfile);
 			}
@@ -279,14 +279,14 @@ namespace ElneRo.Cnv
 			sFD1.DefaultExt="txt";
 			if (sFD1.ShowDialog() == DialogResult.OK)
 			{
-				if (scrfile==null)
+				if (srcfile==null)
 				{
 					sFD1.Dispose();
 					return 1;
 				}
 				else
 				{
-					// Unlike scrfile, this path keeps its original case.
+					// Unlike srcfile, this path keeps its original case.
 					dstfile=sFD1.FileName;
 				}
 
@@ -544,12 +544,12 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=WorkDir+@"\temp2.rtf";
-			// scrfile must point at the temporary RTF before DoRTF2ALL runs, because DoRTF2ALL
-			// reads scrfile rather than taking a parameter. After this, scrfile no longer names
+			// srcfile must point at the temporary RTF before DoRTF2ALL runs, because DoRTF2ALL
+			// reads srcfile rather than taking a parameter. After this, srcfile no longer names
 			// the user's file.
-			scrfile=WorkDir+@"\temp2.rtf";
+			srcfile=WorkDir+@"\temp2.rtf";
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatRTF;
 			newApp.ActiveDocument.SaveAs(ref SavePath,ref SaveFormat,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
@@ -566,7 +566,7 @@ namespace ElneRo.Cnv
 		private static void DoALL2HTM()
 		{
 
-			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
+			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(srcfile);
 			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
 			myIMG.Dispose();
 			
@@ -600,7 +600,7 @@ namespace ElneRo.Cnv
 		private static void DoALL2RTF()
 		{
 			
-			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
+			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(srcfile);
 			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
 			myIMG.Dispose();
 			
@@ -634,9 +634,9 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=WorkDir+@"\temp2.rtf";
-			scrfile=WorkDir+@"\temp2.rtf";
+			srcfile=WorkDir+@"\temp2.rtf";
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatRTF;
 			newApp.ActiveDocument.SaveAs(ref SavePath,ref SaveFormat,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
@@ -647,7 +647,7 @@ namespace ElneRo.Cnv
 			File.Delete(WorkDir+@"\temp2.rtf");
 		}
 		/// <summary>
-		/// Splits the RTF in scrfile into pages, renders each page to an EMF through Word and
+		/// Splits the RTF in srcfile into pages, renders each page to an EMF through Word and
 		/// PowerPoint, stores each EMF in the database with a page number starting at 1, and
 		/// exports the report to dstfile in format outTp. A text shorter than two characters skips
 		/// the loop and exports an empty table.
@@ -670,7 +670,7 @@ namespace ElneRo.Cnv
 			RichTextBoxPlus rtb=new RichTextBoxPlus();
 			rtb.Height=25000;
 			rtb.Width=4048;
-			rtb.LoadFile(scrfile,RichTextBoxStreamType.RichText);
+			rtb.LoadFile(srcfile,RichTextBoxStreamType.RichText);
 
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
 
@@ -768,7 +768,7 @@ namespace ElneRo.Cnv
 				System.Console.WriteLine("1 Page Converted");
 				// Reloads the full source, because the cuts above changed the text box contents.
 				// The next pass then skips the first y characters.
-				rtb.LoadFile(scrfile,RichTextBoxStreamType.RichText);
+				rtb.LoadFile(srcfile,RichTextBoxStreamType.RichText);
 			}
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myRePo=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
@@ -797,7 +797,7 @@ namespace ElneRo.Cnv
 		/// </summary>
 		private static void DoALL2PDF()
 		{
-			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
+			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(srcfile);
 			nCoreHlp.SaveEMF(myIMG,Path.Combine(WorkDir,"temp.emf"));
 			myIMG.Dispose();
 			
@@ -827,13 +827,13 @@ namespace ElneRo.Cnv
 		/// </summary>
 		private static void DoALL2EMF()
 		{
-			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
+			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(srcfile);
 			nCoreHlp.SaveEMF(myIMG,dstfile);
 			myIMG.Dispose();
 		}
 		private static void DoALL2BMP()
 		{
-			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(scrfile);
+			System.Drawing.Image myIMG=System.Drawing.Image.FromFile(srcfile);
 			myIMG.Save(dstfile,ImageFormat.Bmp);
 			myIMG.Dispose();
 		}
@@ -843,7 +843,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatDocument;
@@ -856,7 +856,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatHTML;
@@ -868,7 +868,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatRTF;
@@ -881,7 +881,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatFilteredHTML;
@@ -894,7 +894,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatHTML;
@@ -907,7 +907,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatDOSTextLineBreaks;
@@ -920,7 +920,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatRTF;
@@ -933,7 +933,7 @@ namespace ElneRo.Cnv
 			object objUnknown=System.Type.Missing;
 			Word.Application newApp=new Word.ApplicationClass();
 			newApp.Visible=false;
-			object FileName=scrfile;
+			object FileName=srcfile;
 			object SavePath=dstfile;
 			newApp.Documents.Open(ref FileName,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown,ref objUnknown);
 			object SaveFormat=Word.WdSaveFormat.wdFormatDocument;
@@ -946,7 +946,7 @@ namespace ElneRo.Cnv
 			PowerPoint.Application pptApp;
 			pptApp=new PowerPoint.ApplicationClass();
 			PowerPoint.Presentation pptPrs;
-			pptPrs=pptApp.Presentations.Open(scrfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
+			pptPrs=pptApp.Presentations.Open(srcfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptPrs.SaveAs(dstfile,PowerPoint.PpSaveAsFileType.ppSaveAsMetaFile,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptApp.Quit();
 		}
@@ -956,7 +956,7 @@ namespace ElneRo.Cnv
 			PowerPoint.Application pptApp;
 			pptApp=new PowerPoint.ApplicationClass();
 			PowerPoint.Presentation pptPrs;
-			pptPrs=pptApp.Presentations.Open(scrfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
+			pptPrs=pptApp.Presentations.Open(srcfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptPrs.SaveAs(dstfile,PowerPoint.PpSaveAsFileType.ppSaveAsHTML,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptApp.Quit();
 		}
@@ -966,7 +966,7 @@ namespace ElneRo.Cnv
 			PowerPoint.Application pptApp;
 			pptApp=new PowerPoint.ApplicationClass();
 			PowerPoint.Presentation pptPrs;
-			pptPrs=pptApp.Presentations.Open(scrfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
+			pptPrs=pptApp.Presentations.Open(srcfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptPrs.SaveAs(dstfile,PowerPoint.PpSaveAsFileType.ppSaveAsPresentation,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptApp.Quit();
 		}
@@ -981,7 +981,7 @@ namespace ElneRo.Cnv
 			PowerPoint.Application pptApp;
 			pptApp=new PowerPoint.ApplicationClass();
 			PowerPoint.Presentation pptPrs;
-			pptPrs=pptApp.Presentations.Open(scrfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
+			pptPrs=pptApp.Presentations.Open(srcfile,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptPrs.SaveAs(WorkDir+"\\temp",PowerPoint.PpSaveAsFileType.ppSaveAsEMF,Microsoft.Office.Core.MsoTriState.msoFalse);
 			pptApp.Quit();
 			
