@@ -21,41 +21,22 @@ namespace ElneRo.Cnv
 		public enum Cnvs {TXT=0,RTF,DOC,HTM,PPT,PDF,GIF,WMF,EMF,BMP,EXIF,ICO,JPG,PNG,TIF,XLS};
 
 		/// <summary>
-		/// A conversion ID is source*256+target, the value CreateCnvID builds. HTM(3)*256+TIF...
-		/// for this one HTM(3)*256+HTM(3)=771.
+		/// A conversion ID is source*256+target, the value CreateCnvID builds.
 		/// </summary>
-		private const int HTM2HTM=771;
-		/// <summary>
-		/// HTM(3)*256+DOC(2)=770.
-		/// </summary>
-		private const int HTM2DOC=770;
-		/// <summary>
-		/// DOC(2)*256+HTM(3)=515.
-		/// </summary>
-		private const int DOC2HTM=515;
+		private const int HTM2HTM=(int)Cnvs.HTM*256+(int)Cnvs.HTM;
+		private const int HTM2DOC=(int)Cnvs.HTM*256+(int)Cnvs.DOC;
+		private const int DOC2HTM=(int)Cnvs.DOC*256+(int)Cnvs.HTM;
 		private const int PPT2PDF=(int)Cnvs.PPT*256+(int)Cnvs.PDF;
 		private const int PPT2WMF=(int)Cnvs.PPT*256+(int)Cnvs.WMF;
 		/// <summary>
 		/// TXT is 0, so TXT to TXT gives 0, the same value CnvID holds before any pair has been
 		/// chosen.
 		/// </summary>
-		private const int TXT2TXT=0;
-		/// <summary>
-		/// DOC(2)*256+RTF(1)=513.
-		/// </summary>
-		private const int DOC2RTF=513;
-		/// <summary>
-		/// HTM(3)*256+RTF(1)=769.
-		/// </summary>
-		private const int HTM2RTF=769;
-		/// <summary>
-		/// RTF(1)*256+HTM(3)=259.
-		/// </summary>
-		private const int RTF2HTM=259;
-		/// <summary>
-		/// RTF(1)*256+DOC(2)=258.
-		/// </summary>
-		private const int RTF2DOC=258;
+		private const int TXT2TXT=(int)Cnvs.TXT*256+(int)Cnvs.TXT;
+		private const int DOC2RTF=(int)Cnvs.DOC*256+(int)Cnvs.RTF;
+		private const int HTM2RTF=(int)Cnvs.HTM*256+(int)Cnvs.RTF;
+		private const int RTF2HTM=(int)Cnvs.RTF*256+(int)Cnvs.HTM;
+		private const int RTF2DOC=(int)Cnvs.RTF*256+(int)Cnvs.DOC;
 		private const int GIF2EMF=(int)Cnvs.GIF*256+(int)Cnvs.EMF;
 		private const int BMP2EMF=(int)Cnvs.BMP*256+(int)Cnvs.EMF;
 		private const int EXIF2EMF=(int)Cnvs.EXIF*256+(int)Cnvs.EMF;
