@@ -220,10 +220,7 @@ namespace ElneRo.Cnv
 		{
 			try
 			{
-				int tmp;
-				tmp=IDentExt(srcfile);
-				tmp=tmp<<8;
-				CnvID=tmp|IDentExt(dstfile);
+				CnvID=IDentExt(srcfile)<<8|IDentExt(dstfile);
 			}
 			catch(Exception e)
 			{
@@ -668,7 +665,7 @@ namespace ElneRo.Cnv
 				{
 					pt=rtb.GetPositionFromCharIndex(u);
 					i=rtb.Text.Length;
-					if (int.Parse(pt.Y.ToString())>htmlsz)
+					if (pt.Y>htmlsz)
 					{
 						i=u-1;
 						u=rtb.Text.Length;
