@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -64,11 +63,8 @@ namespace  ElneRo.Windows.API
 		public static extern int CoImpersonateClient ();
 
 
-        /// <summary>
-        /// GuidStruct must match the 16-byte GUID layout, or the out value is read misaligned.
-        /// </summary>
         [DllImport("OLE32.dll")]
-        public static extern int CoCreateGuid( out GuidStruct dt ); 
+        public static extern int CoCreateGuid( out Guid dt ); 
   
 
         //Restores the authentication information on a thread of execution.
@@ -85,7 +81,7 @@ namespace  ElneRo.Windows.API
         /// <param name="dwAuthnLevel">An unsigned long integer value that specifies the authentication level to use.</param>
         /// <param name="dwImpLevel">An unsigned long integer value that specifies the impersonation level to use.</param>
         /// <param name="pAuthInfo">A pointer to an opaque authorization data structure that contains the client identity to use.</param>
-        /// <param name="dwCapababilities">An unsigned long integer value that specifies any additional client capabilities to be set.</param>
+        /// <param name="dwCapabilities">An unsigned long integer value that specifies any additional client capabilities to be set.</param>
         [DllImport("OLE32.DLL", CharSet=System.Runtime.InteropServices.CharSet.Auto)]
         public static extern uint CoSetProxyBlanket(
             IntPtr pProxy, 
@@ -95,7 +91,7 @@ namespace  ElneRo.Windows.API
             uint dwAuthnLevel, 
             uint dwImpLevel,
             IntPtr pAuthInfo, 
-            uint dwCapababilities);
+            uint dwCapabilities);
 
 
                 /// <summary>

@@ -20,19 +20,6 @@ namespace ElneRo.Windows.API
 	}
 
 	/// <summary>
-	/// The 16 bytes of a GUID in Windows' order: one 32-bit, two 16-bit values and eight bytes.
-	/// </summary>
-	[StructLayout(LayoutKind.Sequential)]
-	public struct GuidStruct
-	{
-		public uint Data1;
-		public ushort Data2;
-		public ushort Data3;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
-		public byte[] Data4;
-	}
-
-	/// <summary>
 	/// A rectangle by its edges, as OleDraw reads it; right and bottom lie just outside.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
