@@ -178,7 +178,7 @@ namespace DtoD.Tests
 		}
 
 		[Fact]
-		public void PPTInsertHelper2_StoresSlide10AfterSlide2()
+		public void PPTInsertHelper_StoresSlide10AfterSlide2()
 		{
 			Directory.CreateDirectory(Work("temp"));
 			for (byte n=1;n<=10;n++)
@@ -186,7 +186,7 @@ namespace DtoD.Tests
 				File.WriteAllBytes(Work("temp\\Slide"+n+".emf"),new[]{n});
 			}
 			nCoreHlp.EmptyDB(Work("DtoD.mdb"));
-			nCoreHlp.PPTInsertHelper2(work,"DtoD.mdb");
+			nCoreHlp.PPTInsertHelper(work,"DtoD.mdb");
 			DataSet db=new DataSet();
 			db.ReadXml(Work("DtoD.mdb"));
 			Assert.Equal(Enumerable.Range(1,10),db.Tables[0].Select("","Page").Select(r=>(int)((byte[])r[1])[0]));

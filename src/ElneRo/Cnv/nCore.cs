@@ -550,7 +550,7 @@ namespace ElneRo.Cnv
 			
 			// The table is cleared first so that only this image reaches the report.
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
-			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
+			nCoreHlp.InsertDB(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myRePo=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			myRePo.Load(WorkDir+"\\DtoD.rpt");
@@ -583,7 +583,7 @@ namespace ElneRo.Cnv
 			myIMG.Dispose();
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
-			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
+			nCoreHlp.InsertDB(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myRePo=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			myRePo.Load(WorkDir+"\\DtoD.rpt");
@@ -741,7 +741,7 @@ namespace ElneRo.Cnv
 				// Only the first .emf that GetFiles returns is stored for this page. The folder is
 				// not cleared between pages, so later passes may pick up a file left by an earlier
 				// pass.
-				nCoreHlp.InsertDB1(WorkDir+"\\"+Database,metafiles[0],pgcnt);
+				nCoreHlp.InsertDB(WorkDir+"\\"+Database,metafiles[0],pgcnt);
 				pgcnt++;
 				System.Console.WriteLine("1 Page Converted");
 				// Reloads the full source, because the cuts above changed the text box contents.
@@ -780,7 +780,7 @@ namespace ElneRo.Cnv
 			myIMG.Dispose();
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
-			nCoreHlp.InsertDB1(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
+			nCoreHlp.InsertDB(WorkDir+"\\"+Database,WorkDir+"\\temp.emf",1);
 			
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myRePo=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			myRePo.Load(WorkDir+"\\DtoD.rpt");
@@ -950,7 +950,7 @@ namespace ElneRo.Cnv
 		}
 
 		/// <summary>
-		/// PowerPoint writes each slide as an EMF under WorkDir\temp. PPTInsertHelper2 loads those
+		/// PowerPoint writes each slide as an EMF under WorkDir\temp. PPTInsertHelper loads those
 		/// files into the emptied database, and DtoD2.rpt exports them to PDF. This method never
 		/// deletes the temp folder.
 		/// </summary>
@@ -964,7 +964,7 @@ namespace ElneRo.Cnv
 			pptApp.Quit();
 			
 			nCoreHlp.EmptyDB(WorkDir+"\\"+Database);
-			nCoreHlp.PPTInsertHelper2(WorkDir,Database);
+			nCoreHlp.PPTInsertHelper(WorkDir,Database);
 
 			CrystalDecisions.CrystalReports.Engine.ReportDocument myRePo=new CrystalDecisions.CrystalReports.Engine.ReportDocument();
 			myRePo.Load(WorkDir+"\\DtoD2.rpt");

@@ -27,7 +27,7 @@ namespace ElneRo.Cnv
 		/// <summary>
 		/// Stores the bytes of the picture file under the page number.
 		/// </summary>
-		public static void InsertDB1(string dbFile,string imageFile,int page)
+		public static void InsertDB(string dbFile,string imageFile,int page)
 		{
 			DataSet db=OpenDB(dbFile);
 			db.Tables[0].Rows.Add(page,File.ReadAllBytes(imageFile));
@@ -38,7 +38,7 @@ namespace ElneRo.Cnv
 		/// Stores the slides that PowerPoint saved as EMF in workDir\temp as pages 1, 2, ... in
 		/// slide order. Of two names the shorter comes first, so Slide2 goes before Slide10.
 		/// </summary>
-		public static void PPTInsertHelper2(string workDir,string database)
+		public static void PPTInsertHelper(string workDir,string database)
 		{
 			string[] slides=Directory.GetFiles(workDir+"\\temp","*.emf").OrderBy(f=>f.Length).ThenBy(f=>f,StringComparer.Ordinal).ToArray();
 			DataSet db=OpenDB(workDir+"\\"+database);
